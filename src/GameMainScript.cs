@@ -713,8 +713,7 @@ public class GameMainScript : MonoBehaviour
     {
         if (currentNinjaHealth > 0f)
         {
-            // The value is passed as the new health, not as an amount to subtract.
-            setNinjaHealth(dagame);
+            setNinjaHealth(currentNinjaHealth - dagame);
 
             //ninja take damage animation
             string animationName = NinjaAbilities.getNinjaMotion(NINJA_MOTION.TAKE_DAMAGE_ANIMATION);

@@ -27,7 +27,7 @@ public class HUDAlign : MonoBehaviour {
 	/// component.
 	/// </summary>
 	public Vector3 getHUDAlign (HAlign halign, VAlign valign, float baseX, float baseY, GameObject go) {
-		this.hudCam = Utils.getCamera ("HUDCamera");
+		this.hudCam = Utils.getCamera ("HUDCam");
 		return HUDAlign.getHUDAlign (halign, valign, baseX, baseY, go, this.hudCam);
 	}
 

@@ -351,8 +351,7 @@ public class HUDScript : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Only fully shown (1) or hidden (0) is set for the bar parts. The three text labels are
-	/// always set to alpha 1 whatever state is passed.
+	/// Only fully shown (1) or hidden (0) is set, for the bar parts and the three text labels.
 	/// </summary>
 	public void setHudVisible(bool state)
 	{
@@ -378,9 +377,9 @@ public class HUDScript : MonoBehaviour
 		wavesScript = wavesText.GetComponent<CCTextProperties>();
 		levelScript = levelText.GetComponent<CCTextProperties>();
 		
-		pointsScript.setAlphaTo(1);
-		wavesScript.setAlphaTo(1);
-		levelScript.setAlphaTo(1);
+		pointsScript.setAlphaTo(hudState);
+		wavesScript.setAlphaTo(hudState);
+		levelScript.setAlphaTo(hudState);
 	}
 	
 	/// <summary>

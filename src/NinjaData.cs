@@ -51,6 +51,7 @@ public class NinjaData : MonoBehaviour
 			return;
 		}
 		instance = this;
+		StartCoroutine(loadDataXML());
 	}
 	
 	/// <summary>

@@ -1,0 +1,5 @@
+public enum DAY_TIME
+{
+	DAY,
+	NIGHT
+}

@@ -1,0 +1,7 @@
+public enum ENEMY_DIRECTIONS
+{
+	TOP_LEFT,
+	TOP_RIGHT,
+	DOWN_LEFT,
+	DOWN_RIGHT
+}

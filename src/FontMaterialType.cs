@@ -1,0 +1,5 @@
+public enum FontMaterialType
+{
+	SHADOW,
+	STROKE
+}

@@ -1,0 +1,7 @@
+public enum GameStates
+{
+	MAIN_MENU,
+	IN_GAME,
+	PAUSED,
+	RESULT_SCREEN
+}

@@ -1,0 +1,6 @@
+public enum HAlign
+{
+	Left,
+	Center,
+	Right
+}

@@ -1,0 +1,5 @@
+public enum HitState
+{
+	None,
+	Down
+}

@@ -1,0 +1,6 @@
+public enum ScenesList
+{
+	THE_FIRST,
+	MAIN_MENU,
+	GAME_SCENE
+}

@@ -1,0 +1,6 @@
+public enum VAlign
+{
+	Top,
+	Center,
+	Bottom
+}
