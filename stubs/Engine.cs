@@ -4,7 +4,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 
 namespace UnityEngine
 {
@@ -313,17 +312,16 @@ namespace UnityEngine
 			if (found.Length == 0) return false;
 			MethodInfo method = Array.Find(found, m => m.GetParameters().Length == (withValue && value != null ? 1 : 0)) ?? found[0];
 			object[] args = method.GetParameters().Length == 1 ? new object[] { value } : new object[0];
-			object result;
 			try
 			{
-				result = method.Invoke(script, args);
+				object result = method.Invoke(script, args);
+				if (result is IEnumerator) startCoroutine(script, (IEnumerator)result);
 			}
 			catch (TargetInvocationException e)
 			{
-				ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-				throw;
+				// As in Unity, a script's exception is logged and the frame goes on.
+				Console.WriteLine("[exception] " + e.InnerException);
 			}
-			if (result is IEnumerator) startCoroutine(script, (IEnumerator)result);
 			return true;
 		}
 	}

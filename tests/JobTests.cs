@@ -1,5 +1,5 @@
+using System.Collections.Generic;
 using System.IO;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -63,6 +63,7 @@ public class JobTests : Play
 			strikeAll();
 		}
 		Assert.Equal("Wave: 2/3", text("wavesText").Text);
+		Assert.Equal(7, count("register invoke emitEnemy"));
 		Assert.Equal(DAY_TIME.NIGHT, DayNightManager.instance.timeOfTheDay);
 		strikeAll();
 		strikeAll();
@@ -303,5 +304,30 @@ public class JobTests : Play
 		Assert.Equal(4.44f, find("moon").transform.position.y, 2);
 		wait(27f);
 		Assert.InRange(find("moon").transform.position.y, -4.3f, -4f);
+	}
+
+	[Fact]
+	public void helpersServeOtherCode()
+	{
+		Assert.Equal("GameScene", Scenes.getScene(ScenesList.GAME_SCENE));
+		Assert.Equal("TheFirstScene", Scenes.getScene(ScenesList.THE_FIRST));
+		Assert.Same(GameScene.hudCam.GetComponent<Camera>(), Utils.getCamera("HUDCam"));
+		Assert.Null(Utils.getCamera("nothing"));
+		Object[] items = { new Material(), new Material(), new Material() };
+		Object[] shuffled = Utils.randomizeBuiltinArray((Object[])items.Clone(), 3);
+		for (int i = 0; i < items.Length; i++)
+		{
+			Assert.NotSame(items[i], shuffled[i]);
+			Assert.Contains(items[i], shuffled);
+		}
+		Assert.InRange(Utils.getTimeStamp() - System.DateTimeOffset.UtcNow.ToUnixTimeSeconds(), -28801, -28799);
+		Assert.True(PlayerPrefsProxy.GetBool("unset", true));
+		PlayerPrefsProxy.SetBool("flag", false);
+		Assert.False(PlayerPrefsProxy.GetBool("flag", true));
+		NinjaData data = NinjaData.instance;
+		Assert.Equal(new List<string> { "a", "b" }, data.stringToArrayList("a, b"));
+		Assert.Equal(new List<List<string>> { new List<string> { "1", "2" }, new List<string> { "3" } }, data.stringTo2DArrayList("12,3"));
+		Assert.Equal(ENEMY_DIRECTIONS.DOWN_RIGHT, data.convertIntToDirection(4));
+		Assert.Equal(ENEMY_DIRECTIONS.TOP_RIGHT, data.convertIntToDirection(9));
 	}
 }

@@ -28,6 +28,7 @@ public abstract class Play : IDisposable
 	public void Dispose()
 	{
 		Console.SetOut(console);
+		Assert.DoesNotContain("[exception]", heard);
 		Engine.Unload();
 		File.Delete(prefsFile);
 	}
