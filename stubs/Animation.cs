@@ -5,9 +5,9 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum WrapMode { Default, Once, Clamp }
+	public enum WrapMode { Once, Clamp }
 
-	public enum AnimationBlendMode { Blend, Additive }
+	public enum AnimationBlendMode { Blend }
 
 	public class AnimationState
 	{
@@ -29,8 +29,6 @@ namespace UnityEngine
 		public AnimationState this[string name] { get { return states[name]; } }
 
 		public bool isPlaying { get { return new List<AnimationState>(states.Values).Exists(s => s.playing); } }
-
-		public bool IsPlaying(string name) { return states[name].playing; }
 
 		/// <summary>Adds a clip of the given length in seconds; the host builds the scene with it.</summary>
 		public void AddClip(string name, float length) { states[name] = new AnimationState { name = name, length = length }; }

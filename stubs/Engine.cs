@@ -61,7 +61,6 @@ namespace UnityEngine
 		{
 			frameCount++;
 			Time.unscaledDeltaTime = seconds;
-			Time.realtimeSinceStartup += seconds;
 			Time.deltaTime = seconds * Time.timeScale;
 			Time.time += Time.deltaTime;
 
@@ -240,12 +239,14 @@ namespace UnityEngine
 		/// A live copy of the object and its children: public fields of scripts are copied, and
 		/// references into the original point at the copies.
 		/// </summary>
-		internal static GameObject instantiate(GameObject original)
+		internal static GameObject instantiate(GameObject original, Vector3 position, Quaternion rotation)
 		{
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			List<GameObject> copies = new List<GameObject>();
 			GameObject root = copyTree(original, null, map, copies);
 			root.name = original.name + "(Clone)";
+			root.transform.position = position;
+			root.transform.rotation = rotation;
 			foreach (KeyValuePair<Object, Object> pair in map)
 			{
 				if (!(pair.Key is MonoBehaviour)) continue;

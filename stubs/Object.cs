@@ -23,14 +23,10 @@ namespace UnityEngine
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 		public override bool Equals(object o) { return base.Equals(o); }
 		public override int GetHashCode() { return base.GetHashCode(); }
-		public override string ToString() { return name; }
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			GameObject copy = Engine.instantiate((GameObject)original);
-			copy.transform.position = position;
-			copy.transform.rotation = rotation;
-			return copy;
+			return Engine.instantiate((GameObject)original, position, rotation);
 		}
 
 		/// <summary>Destroys the object at the end of the frame.</summary>

@@ -15,6 +15,8 @@ public class JobTests : Play
 		{
 			Assert.Equal(0f, alpha(hidden));
 		}
+		Assert.Equal(1f, alpha("hudCover"));
+		Assert.Equal(1f, alpha("logo"));
 		Assert.Equal("Tap to play", text("tapToPlay").Text);
 		Assert.InRange(alpha("tapToPlay"), 0.01f, 0.99f);
 		Assert.Equal(1, count("[sound] drumsSound"));
@@ -74,8 +76,11 @@ public class JobTests : Play
 		}
 		Assert.Equal("Level: 2", text("levelText").Text);
 		Assert.Equal("Level 2", text("levelLabel").Text);
+		wait(1.5f);
+		Assert.Contains("sword1 plays rotateSword", heard);
+		Assert.Contains("sword2 plays rotateSword", heard);
 		Assert.Equal("Wave: 1/3", text("wavesText").Text);
-		wait(6f);
+		wait(4.5f);
 		Assert.Contains("CALL NEXT LEVEL", heard);
 		Assert.Equal(1.5f, GameMainScript.instance.currentGameCompleteMultiplier);
 		Assert.Equal(1f, find("healthBar").transform.localScale.x);
@@ -136,13 +141,19 @@ public class JobTests : Play
 	public void fishThatGetThroughHurtTheNinjaUntilHeDies()
 	{
 		startGame();
-		for (int i = 0; i < 60 && !heard.Contains("[sound] fishImpactOnNinja"); i++)
+		strikeAll();
+		string points = text("pointsText").Text;
+		Assert.True(music.pitch > 1f);
+		int impacts = count("[sound] fishImpactOnNinja");
+		float health = find("healthBar").transform.localScale.x;
+		for (int i = 0; i < 60 && count("[sound] fishImpactOnNinja") == impacts; i++)
 		{
 			wait(0.1f);
 		}
 		Assert.Contains("ninja plays ninja_hit", heard);
+		Assert.Equal(1f, music.pitch);
 		wait(0.6f);
-		Assert.Contains(find("healthBar").transform.localScale.x, new float[] { 0.8f, 0.66f });
+		Assert.Contains((float)System.Math.Round(health - find("healthBar").transform.localScale.x, 2), new float[] { 0.2f, 0.34f });
 		wait(1.5f);
 		Assert.Contains("[sound] fishImpactOnWater", heard);
 		Assert.NotNull(find("waterSplash"));
@@ -153,7 +164,7 @@ public class JobTests : Play
 		Assert.Contains("ninja plays ninja_die", heard);
 		Assert.Equal(0f, find("healthBar").transform.localScale.x, 2);
 		Assert.Null(fish());
-		Assert.Equal("0", text("pointsText").Text);
+		Assert.Equal(points, text("pointsText").Text);
 		Assert.Null(find("resultScreenPopup"));
 		wait(1f);
 		Assert.NotNull(find("resultScreenPopup"));
@@ -194,6 +205,10 @@ public class JobTests : Play
 		wait(3.5f);
 		Assert.Equal("Highscore / " + points, text("newHighscoreText").Text.Replace("\n", " / "));
 		Assert.Equal(1f, alpha("newHighscoreText"));
+		tap("mainMenuButton");
+		wait(0.6f);
+		Assert.Null(find("resultScreenPopup"));
+		Assert.Equal(1f, alpha("hudCover"));
 	}
 
 	[Fact]
