@@ -38,11 +38,7 @@ public class EnemyBehaviour : MonoBehaviour
 		givePoints = (int)enemy["givePoints"];
 
 		path = iTweenPath.GetPath(direction.ToString());
-		pathLength = 0f;
-		for (int i = 1; i < path.Length; i++)
-		{
-			pathLength += Vector3.Distance(path[i - 1], path[i]);
-		}
+		pathLength = iTween.PathLength(path);
 		moving = true;
 	}
 

@@ -57,12 +57,18 @@ public class iTween : MonoBehaviour
 		foreach (iTween tween in target.GetComponents<iTween>()) tween.paused = false;
 	}
 
-	/// <summary>The point at that fraction of the path's length, along straight pieces.</summary>
-	public static Vector3 PointOnPath(Vector3[] path, float percent)
+	/// <summary>The length of the path along straight pieces.</summary>
+	public static float PathLength(Vector3[] path)
 	{
 		float length = 0f;
 		for (int i = 1; i < path.Length; i++) length += Vector3.Distance(path[i - 1], path[i]);
-		float left = Math.Max(0f, Math.Min(1f, percent)) * length;
+		return length;
+	}
+
+	/// <summary>The point at that fraction of the path's length, along straight pieces.</summary>
+	public static Vector3 PointOnPath(Vector3[] path, float percent)
+	{
+		float left = Math.Max(0f, Math.Min(1f, percent)) * PathLength(path);
 		for (int i = 1; i < path.Length; i++)
 		{
 			float piece = Vector3.Distance(path[i - 1], path[i]);
