@@ -90,12 +90,7 @@ public class JobTests : Play
 	[Fact]
 	public void aStrikeCutsTheFishInItsSlowPart()
 	{
-		tap("hudCover");
-		for (int i = 0; i < 60 && fish() == null; i++)
-		{
-			wait(0.1f);
-		}
-		GameObject target = fish();
+		GameObject target = firstFish();
 		Vector3 start = target.transform.position;
 		string corner = (start.y > 0f ? "top" : "bottom") + (start.x < 20f ? "Left" : "Right");
 		wait(1f);

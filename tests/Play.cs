@@ -63,6 +63,17 @@ public abstract class Play : IDisposable
 		wait(5f);
 	}
 
+	/// <summary>Taps the cover and waits until the first fish comes.</summary>
+	protected GameObject firstFish()
+	{
+		tap("hudCover");
+		for (int i = 0; i < 60 && fish() == null; i++)
+		{
+			wait(0.1f);
+		}
+		return fish();
+	}
+
 	/// <summary>Strikes every corner, then waits a second.</summary>
 	protected void strikeAll()
 	{

@@ -52,12 +52,7 @@ public class RuleTests : Play
 	[Fact]
 	public void aStrikeMissesAFishBeforeItsSlowPartAndAfterItHitTheNinja()
 	{
-		tap("hudCover");
-		for (int i = 0; i < 60 && fish() == null; i++)
-		{
-			wait(0.1f);
-		}
-		GameObject target = fish();
+		GameObject target = firstFish();
 		EnemyBehaviour script = target.GetComponent<EnemyBehaviour>();
 		script.registerHit(0.1f);
 		wait(0.2f);
