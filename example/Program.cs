@@ -1,6 +1,7 @@
 // The start: plays the Unity player's part. It builds the scene, then reads one command a line
 // from standard input and runs frames at 60 a second:
 //   wait SECONDS | tap NAME | key Escape|Menu | apppause true|false | seed N | show | # comment
+// A line that is no command, or whose argument can't be read, is answered "unknown command".
 using System;
 using System.Globalization;
 using UnityEngine;
@@ -33,12 +34,24 @@ public static class Program
 		}
 	}
 
-	/// <summary>Runs one command; false when it is not one.</summary>
+	/// <summary>Runs one command; false when it is not one or its argument can't be read.</summary>
 	public static bool run(string line)
 	{
 		string[] words = line.Split(new char[] { ' ' }, 2);
 		string argument = words.Length > 1 ? words[1].Trim() : "";
-		switch (words[0])
+		try
+		{
+			return run(words[0], argument);
+		}
+		catch (Exception e) when (e is FormatException || e is ArgumentException || e is OverflowException)
+		{
+			return false;
+		}
+	}
+
+	private static bool run(string command, string argument)
+	{
+		switch (command)
 		{
 			case "wait":
 				wait(float.Parse(argument, CultureInfo.InvariantCulture));
@@ -84,7 +97,8 @@ public static class Program
 		return true;
 	}
 
-	/// <summary>Each live text with its alpha, the health bar's x scale and the time scale.</summary>
+	/// <summary>Each live text with its alpha; each fish, the moon and the pause button with its place
+	/// and alpha; the health bar's x scale, the night overlay's alpha and the time scale.</summary>
 	public static void show()
 	{
 		foreach (GameObject go in Engine.LiveObjects())
@@ -94,7 +108,13 @@ public static class Program
 			{
 				Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "  {0}: \"{1}\" alpha {2:0.00}", go.name, text.Text.Replace("\n", " / "), go.renderer.material.color.a));
 			}
+			else if (go.GetComponent<EnemyBehaviour>() != null || go.name == "moon" || go.name == "pauseButton")
+			{
+				Vector3 place = go.transform.position;
+				Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "  {0} at ({1:0.00}, {2:0.00}) alpha {3:0.00}", go.name, place.x, place.y, go.renderer.material.color.a));
+			}
 		}
-		Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "  health bar {0:0.00}, time scale {1:0.00}", GameMainScript.instance.healthBar.transform.localScale.x, Time.timeScale));
+		Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "  health bar {0:0.00}, night {1:0.00}, time scale {2:0.00}",
+			GameMainScript.instance.healthBar.transform.localScale.x, DayNightManager.instance.nightOverlay.renderer.material.color.a, Time.timeScale));
 	}
 }
