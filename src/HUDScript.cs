@@ -328,11 +328,12 @@ public class HUDScript : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Stops the sword's running tweens so their completion cannot fire later, then resets the
-	/// playing flag and destroys the sword right away.
+	/// Stops the sword's running tweens and its pending label change and exit so none can fire
+	/// later, then resets the playing flag and destroys the sword right away.
 	/// </summary>
 	public void destroySwordAnimation()
 	{
+		CancelInvoke();
 		if(sword)
 		{
 			iTween.Stop(sword);

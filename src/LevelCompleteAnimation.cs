@@ -64,11 +64,12 @@ public class LevelCompleteAnimation : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Stops the tweens so no completion callback reaches a target after the object has been
-	/// destroyed.
+	/// Stops the tweens and the pending sound and exit so no completion callback reaches a target
+	/// after the object has been destroyed.
 	/// </summary>
 	public void destroyAnimation()
 	{
+		CancelInvoke();
 		iTween.Stop(label.gameObject);
 		iTween.Stop(sword1);
 		iTween.Stop(sword2);

@@ -35,6 +35,8 @@ public class MainMenuHUDElementsScript : MonoBehaviour
 		newColor.a = alpha;
 		logo.renderer.material.color = newColor;
 		
+		// The looping pulse would overwrite the alpha set here.
+		tapToPlayScript.stopContinuousTweenInOutAlpha();
 		tapToPlayScript.setAlphaTo(alpha);
 	}
 	

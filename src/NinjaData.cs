@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml;
 using System.Collections;
 using System.Collections.Generic;
@@ -103,51 +104,50 @@ public class NinjaData : MonoBehaviour
 		//read ninja settings
 		//-------------------
 		XmlNode xmlNinjaHealthList = xmlDoc.SelectSingleNode ("ninjaData/ninjaSettings//health") as XmlNode;
-		// float.Parse uses the current culture, so decimal points in the XML must match the
-		// device's number format.
-		NINJA_HEALTH = float.Parse(xmlNinjaHealthList.Attributes["value"].Value);
+		// The XML writes decimals with a point, whatever the device's number format.
+		NINJA_HEALTH = float.Parse(xmlNinjaHealthList.Attributes["value"].Value, CultureInfo.InvariantCulture);
 		
 		XmlNode xmlNinjaDamageList = xmlDoc.SelectSingleNode ("ninjaData/ninjaSettings/damage") as XmlNode;
 		NINJA_DAMAGE = int.Parse(xmlNinjaDamageList.Attributes["value"].Value);
 		
 		XmlNode xmlGameCompleteMultiplierList = xmlDoc.SelectSingleNode ("ninjaData/ninjaSettings/gameCompleteMultiplier") as XmlNode;
-		GAME_COMPLETE_MULTIPLIER = float.Parse(xmlGameCompleteMultiplierList.Attributes["value"].Value);
+		GAME_COMPLETE_MULTIPLIER = float.Parse(xmlGameCompleteMultiplierList.Attributes["value"].Value, CultureInfo.InvariantCulture);
 	
 		XmlNode xmlNormalMusicPitchList = xmlDoc.SelectSingleNode ("ninjaData/ninjaSettings/normalMusicPitch") as XmlNode;
-		NORMAL_MUSIC_PITCH = float.Parse(xmlNormalMusicPitchList.Attributes["value"].Value);
+		NORMAL_MUSIC_PITCH = float.Parse(xmlNormalMusicPitchList.Attributes["value"].Value, CultureInfo.InvariantCulture);
 		
 		XmlNode xmlMaxMusicPitchList = xmlDoc.SelectSingleNode ("ninjaData/ninjaSettings/maxMusicPitch") as XmlNode;
-		MAX_MUSIC_PITCH = float.Parse(xmlMaxMusicPitchList.Attributes["value"].Value);
+		MAX_MUSIC_PITCH = float.Parse(xmlMaxMusicPitchList.Attributes["value"].Value, CultureInfo.InvariantCulture);
 		
 		XmlNode xmlNormalModeNinjaAnimationsSpeed = xmlDoc.SelectSingleNode ("ninjaData/ninjaSettings/normalModeNinjaAnimationSpeed") as XmlNode;
-		NORMAL_MODE_NINJA_ANIMATIONS_SPEED = float.Parse(xmlNormalModeNinjaAnimationsSpeed.Attributes["value"].Value);		
+		NORMAL_MODE_NINJA_ANIMATIONS_SPEED = float.Parse(xmlNormalModeNinjaAnimationsSpeed.Attributes["value"].Value, CultureInfo.InvariantCulture);		
 		
 		XmlNode xmlDAYNIGHT_ANIMATION_SPEEDList = xmlDoc.SelectSingleNode ("ninjaData/ninjaSettings/dayAndNightAnimationSpeed") as XmlNode;
-		DAY_AND_NIGHT_ANIMATION_SPEED = float.Parse(xmlDAYNIGHT_ANIMATION_SPEEDList.Attributes["value"].Value);
+		DAY_AND_NIGHT_ANIMATION_SPEED = float.Parse(xmlDAYNIGHT_ANIMATION_SPEEDList.Attributes["value"].Value, CultureInfo.InvariantCulture);
 		
 		
 		//read aggresion settings
 		//------------------------
 		XmlNode xmlAGGRESION_MODE_DURATION_TIMEList = xmlDoc.SelectSingleNode ("ninjaData/ninjaSettings/aggressionModeSettings/aggresionModeDurationTime") as XmlNode;
-		AGGRESION_MODE_DURATION_TIME = float.Parse(xmlAGGRESION_MODE_DURATION_TIMEList.Attributes["value"].Value);
+		AGGRESION_MODE_DURATION_TIME = float.Parse(xmlAGGRESION_MODE_DURATION_TIMEList.Attributes["value"].Value, CultureInfo.InvariantCulture);
 		
 		XmlNode xmlAGGRESION_MODE_ENEMY_TARGETList = xmlDoc.SelectSingleNode ("ninjaData/ninjaSettings/aggressionModeSettings/aggressionModeEnemyTarget") as XmlNode;
-		AGGRESION_MODE_ENEMY_TARGET = float.Parse(xmlAGGRESION_MODE_ENEMY_TARGETList.Attributes["value"].Value);
+		AGGRESION_MODE_ENEMY_TARGET = float.Parse(xmlAGGRESION_MODE_ENEMY_TARGETList.Attributes["value"].Value, CultureInfo.InvariantCulture);
 		
 		XmlNode xmlAGGRESION_MODE_ENEMY_POINTS_MULTIPLIERList = xmlDoc.SelectSingleNode ("ninjaData/ninjaSettings/aggressionModeSettings/aggressionModeEnemyPointsMultiplier") as XmlNode;
-		AGGRESION_MODE_ENEMY_POINTS_MULTIPLIER = float.Parse(xmlAGGRESION_MODE_ENEMY_POINTS_MULTIPLIERList.Attributes["value"].Value);
+		AGGRESION_MODE_ENEMY_POINTS_MULTIPLIER = float.Parse(xmlAGGRESION_MODE_ENEMY_POINTS_MULTIPLIERList.Attributes["value"].Value, CultureInfo.InvariantCulture);
 
 		XmlNode xmlAGGRESION_MODE_MUSIC_PITCHList = xmlDoc.SelectSingleNode ("ninjaData/ninjaSettings/aggressionModeSettings/aggressionModeMusicPitch") as XmlNode;
-		AGGRESION_MODE_MUSIC_PITCH = float.Parse(xmlAGGRESION_MODE_MUSIC_PITCHList.Attributes["value"].Value);
+		AGGRESION_MODE_MUSIC_PITCH = float.Parse(xmlAGGRESION_MODE_MUSIC_PITCHList.Attributes["value"].Value, CultureInfo.InvariantCulture);
 		
 		XmlNode xmlAGGRESION_MODE_TIME_SCALEList = xmlDoc.SelectSingleNode ("ninjaData/ninjaSettings/aggressionModeSettings/aggressionModeTimeScale") as XmlNode;
-		AGGRESION_MODE_TIME_SCALE = float.Parse(xmlAGGRESION_MODE_TIME_SCALEList.Attributes["value"].Value);
+		AGGRESION_MODE_TIME_SCALE = float.Parse(xmlAGGRESION_MODE_TIME_SCALEList.Attributes["value"].Value, CultureInfo.InvariantCulture);
 		
 		XmlNode xmlAGGRESIONMODE_NINJA_ANIMATIONS_SPEED = xmlDoc.SelectSingleNode ("ninjaData/ninjaSettings/aggressionModeSettings/aggressionModeNinjaAnimationSpeed") as XmlNode;
-		AGGRESSION_MODE_NINJA_ANIMATIONS_SPEED = float.Parse(xmlAGGRESIONMODE_NINJA_ANIMATIONS_SPEED.Attributes["value"].Value);
+		AGGRESSION_MODE_NINJA_ANIMATIONS_SPEED = float.Parse(xmlAGGRESIONMODE_NINJA_ANIMATIONS_SPEED.Attributes["value"].Value, CultureInfo.InvariantCulture);
 		
 		XmlNode xmlAGGRESIONMODE_MULTIPLIER = xmlDoc.SelectSingleNode ("ninjaData/ninjaSettings/aggressionModeSettings/aggressionModeMultiplier") as XmlNode;
-		AGGRESION_MODE_MULTIPLIER = float.Parse(xmlAGGRESIONMODE_MULTIPLIER.Attributes["value"].Value);
+		AGGRESION_MODE_MULTIPLIER = float.Parse(xmlAGGRESIONMODE_MULTIPLIER.Attributes["value"].Value, CultureInfo.InvariantCulture);
 		
 		
 		
@@ -168,10 +168,10 @@ public class NinjaData : MonoBehaviour
 				throw(new Exception("You have more enemy types in ninjaData.xml than in ENEMIES_LIST... are you forget to add reference to their prefabs ?"));
 			}
 			string enemyType = node.Attributes["type"].Value;
-			float enemySpeed = float.Parse(node.Attributes["speed"].Value);
-			float enemySlowSpeed = float.Parse(node.Attributes["slowSpeed"].Value);
-			float enemyStartSlowMoving = float.Parse(node.Attributes["startSlowMoving"].Value);
-			float enemyEndSlowMoving = float.Parse(node.Attributes["endSlowMoving"].Value);
+			float enemySpeed = float.Parse(node.Attributes["speed"].Value, CultureInfo.InvariantCulture);
+			float enemySlowSpeed = float.Parse(node.Attributes["slowSpeed"].Value, CultureInfo.InvariantCulture);
+			float enemyStartSlowMoving = float.Parse(node.Attributes["startSlowMoving"].Value, CultureInfo.InvariantCulture);
+			float enemyEndSlowMoving = float.Parse(node.Attributes["endSlowMoving"].Value, CultureInfo.InvariantCulture);
 			
 			int enemyDamage = int.Parse(node.Attributes["damage"].Value);
 			int enemyGivePoints = int.Parse(node.Attributes["givePoints"].Value);
@@ -233,7 +233,7 @@ public class NinjaData : MonoBehaviour
 	 	foreach (XmlNode node in xmlGameBackgroundListData)
 		{			
 			string cameraName = node.Attributes["name"].Value;
-			float dayTimeSpeed = float.Parse(node.Attributes["dayTimeSpeed"].Value);
+			float dayTimeSpeed = float.Parse(node.Attributes["dayTimeSpeed"].Value, CultureInfo.InvariantCulture);
 			int wavesBeforeBackgroundChange = int.Parse(node.Attributes["wavesBeforeBackgroundChange"].Value);
 			
 			Hashtable data = new Hashtable();
@@ -254,7 +254,7 @@ public class NinjaData : MonoBehaviour
 		i = 0;
 		foreach (XmlNode node in xmlWavesListData)
 		{
-			float emitTime = float.Parse(node.Attributes["emitTime"].Value);
+			float emitTime = float.Parse(node.Attributes["emitTime"].Value, CultureInfo.InvariantCulture);
 			
 			List<Hashtable> subwaves = new List<Hashtable>();
 			

@@ -140,8 +140,9 @@ public class ResultScreenPopup : MonoBehaviour
         newHighscoreScript.setAlphaTo(0f);
 
         // This one-second tween carries no position and serves as a timer, calling showTextFields
-        // once the panel and buttons have finished their one-second slide.
-        iTween.MoveTo(gameObject, iTween.Hash("time", 1f, "oncomplete", "showTextFields", "oncompletetarget", gameObject));
+        // once the panel and buttons have finished their one-second slide; like them it ignores
+        // the time scale.
+        iTween.MoveTo(gameObject, iTween.Hash("time", 1f, "ignoretimescale", true, "oncomplete", "showTextFields", "oncompletetarget", gameObject));
 	}
 
     /// <summary>

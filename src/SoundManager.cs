@@ -84,9 +84,8 @@ public class SoundManager : MonoBehaviour {
 		{
 			audio.loop = false;
 			
-			// currentPitch is set even though the value goes to PlayOneShot as its volume scale,
-			// not as pitch.
 			currentPitch = pitch;
+			audio.pitch = currentPitch;
 			
 			AudioClip audioClip = null;
 			
@@ -120,7 +119,7 @@ public class SoundManager : MonoBehaviour {
 				audioClip = soundsList[soundId];
 			}
 			
-			audio.PlayOneShot(audioClip, currentPitch);
+			audio.PlayOneShot(audioClip, 1f);
 		}
 	}
 	

@@ -26,9 +26,9 @@ public class Utils : MonoBehaviour
     	UnityEngine.Random.seed = seed;
         for (int i = arr.Length - 1; i > 0; i--)
 		{
-            // rnd falls in 0 to i-1, so the swap never leaves an element in place. The array is
-            // shuffled in place and also returned.
-            int rnd = UnityEngine.Random.Range(0, i);
+            // rnd falls in 0 to i, so every order is possible. The array is shuffled in place and
+            // also returned.
+            int rnd = UnityEngine.Random.Range(0, i + 1);
             Object tempGO = arr[i];
             arr[i] = arr[rnd];
             arr[rnd] = tempGO;
@@ -41,7 +41,7 @@ public class Utils : MonoBehaviour
 	{	
         for (int i = arr.Length - 1; i > 0; i--)
 		{
-            int rnd = UnityEngine.Random.Range(0, i);
+            int rnd = UnityEngine.Random.Range(0, i + 1);
             Object tempGO = arr[i];
             arr[i] = arr[rnd];
             arr[rnd] = tempGO;

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -23,6 +24,14 @@ public class JobTests : Play
 		Assert.Equal(2, count("ninja plays menu_idle"));
 		wait(6f);
 		Assert.Equal(2, count("[sound] drumsSound"));
+		// A device whose culture writes decimals with a comma reads the same data.
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		Engine.Unload();
+		GameScene.build();
+		CultureInfo.CurrentCulture = culture;
+		Assert.Equal(1.3f, NinjaData.MAX_MUSIC_PITCH);
+		Assert.Equal(0.35f, (float)NinjaData.instance.getEnemy("smallFish")["startSlowMoving"]);
 	}
 
 	[Fact]
@@ -46,6 +55,17 @@ public class JobTests : Play
 		Assert.NotNull(fish());
 		wait(2.5f);
 		Assert.Null(find("HUDSword"));
+		// Paused in the intro and back to the menu, the next game's sword stays until it says "Go!".
+		for (int game = 0; game < 2; game++)
+		{
+			key("Escape");
+			wait(1.2f);
+			tap("mainMenuBtn");
+			tap("hudCover");
+			wait(1.6f);
+		}
+		wait(1.3f);
+		Assert.Equal("Go!", text("swordLabel").Text);
 	}
 
 	[Fact]
@@ -323,13 +343,16 @@ public class JobTests : Play
 		Assert.Equal("TheFirstScene", Scenes.getScene(ScenesList.THE_FIRST));
 		Assert.Same(GameScene.hudCam.GetComponent<Camera>(), Utils.getCamera("HUDCam"));
 		Assert.Null(Utils.getCamera("nothing"));
+		// Both shuffles give each of the six orders of three items.
 		Object[] items = { new Material(), new Material(), new Material() };
-		Object[] shuffled = Utils.randomizeBuiltinArray((Object[])items.Clone(), 3);
-		for (int i = 0; i < items.Length; i++)
+		HashSet<string> seeded = new HashSet<string>(), unseeded = new HashSet<string>();
+		for (int seed = 0; seed < 60; seed++)
 		{
-			Assert.NotSame(items[i], shuffled[i]);
-			Assert.Contains(items[i], shuffled);
+			seeded.Add(string.Join(",", System.Array.ConvertAll(Utils.randomizeBuiltinArray((Object[])items.Clone(), seed), item => System.Array.IndexOf(items, item))));
+			unseeded.Add(string.Join(",", System.Array.ConvertAll(Utils.randomizeBuiltinArray((Object[])items.Clone()), item => System.Array.IndexOf(items, item))));
 		}
+		Assert.Equal(6, seeded.Count);
+		Assert.Equal(6, unseeded.Count);
 		Assert.InRange(Utils.getTimeStamp() - System.DateTimeOffset.UtcNow.ToUnixTimeSeconds(), -28801, -28799);
 		Assert.True(PlayerPrefsProxy.GetBool("unset", true));
 		PlayerPrefsProxy.SetBool("flag", false);
