@@ -232,8 +232,8 @@ public class HUDScript : MonoBehaviour
 	
 	public void fadeOutLabelHits(Hashtable param)
 	{
-        GameObject gameObject = param["destroyObj"] as GameObject;
-		Destroy(gameObject);
+        GameObject labelObject = param["destroyObj"] as GameObject;
+		Destroy(labelObject);
 	}
 	
 	/// <summary>

@@ -24,11 +24,11 @@ public class PauseScreenPopup : MonoBehaviour
 		// Tapping the background resumes the game; the message name must match resume.
 		InteractionUtils.addObject(background, "resume", gameObject, Utils.getCamera("HUDCam"));
 		
-		Vector3 tapToResumeScreenPosition = HUDAlign.getHUDAlign(HAlign.Right, VAlign.Top, 0.5f, 1.9f, mainMenuBtn, Utils.getCamera("HUDCam"));
-		Vector3 tapToResumeHiddenPosition = new Vector3(tapToResumeScreenPosition.x, tapToResumeScreenPosition.y, tapToResumeScreenPosition.z);
-		tapToResumeHiddenPosition.x++;
-		mainMenuBtn.transform.position = tapToResumeHiddenPosition;
-		iTween.MoveTo(mainMenuBtn, new Hashtable(){{"time", 1f},{"ignoretimescale",true},{"position", tapToResumeScreenPosition},{"easetype", iTween.EaseType.easeOutExpo}});
+		Vector3 mainMenuBtnScreenPosition = HUDAlign.getHUDAlign(HAlign.Right, VAlign.Top, 0.5f, 1.9f, mainMenuBtn, Utils.getCamera("HUDCam"));
+		Vector3 mainMenuBtnHiddenPosition = new Vector3(mainMenuBtnScreenPosition.x, mainMenuBtnScreenPosition.y, mainMenuBtnScreenPosition.z);
+		mainMenuBtnHiddenPosition.x++;
+		mainMenuBtn.transform.position = mainMenuBtnHiddenPosition;
+		iTween.MoveTo(mainMenuBtn, new Hashtable(){{"time", 1f},{"ignoretimescale",true},{"position", mainMenuBtnScreenPosition},{"easetype", iTween.EaseType.easeOutExpo}});
 		
 		Vector3 soundBtnScreenPosition = HUDAlign.getHUDAlign(HAlign.Right, VAlign.Top, 0.5f, 1.2f, mainMenuBtn, Utils.getCamera("HUDCam"));
 		Vector3 soundBtnHiddenPosition = new Vector3(soundBtnScreenPosition.x, soundBtnScreenPosition.y, soundBtnScreenPosition.z);
@@ -42,11 +42,11 @@ public class PauseScreenPopup : MonoBehaviour
 		musicBtn.transform.position = musicBtnHiddenPosition;
 		iTween.MoveTo(musicBtn, new Hashtable(){{"time", 1f},{"ignoretimescale",true},{"position", musicBtnScreenPosition},{"easetype", iTween.EaseType.easeOutExpo}});
 		
-		Vector3 pauseButtonScreenPosition = HUDAlign.getHUDAlign(HAlign.Center, VAlign.Bottom, 0f, 0.5f, tapToResumeText.gameObject, Utils.getCamera("HUDCam"));
-		Vector3 pauseButtonHiddenPosition = new Vector3(pauseButtonScreenPosition.x, pauseButtonScreenPosition.y, pauseButtonScreenPosition.z);
-		pauseButtonHiddenPosition.y--;
-		tapToResumeText.gameObject.transform.position = pauseButtonHiddenPosition;
-		iTween.MoveTo(tapToResumeText.gameObject, new Hashtable(){{"time", 1f},{"ignoretimescale",true},{"position", pauseButtonScreenPosition},{"easetype", iTween.EaseType.easeOutExpo}});
+		Vector3 tapToResumeScreenPosition = HUDAlign.getHUDAlign(HAlign.Center, VAlign.Bottom, 0f, 0.5f, tapToResumeText.gameObject, Utils.getCamera("HUDCam"));
+		Vector3 tapToResumeHiddenPosition = new Vector3(tapToResumeScreenPosition.x, tapToResumeScreenPosition.y, tapToResumeScreenPosition.z);
+		tapToResumeHiddenPosition.y--;
+		tapToResumeText.gameObject.transform.position = tapToResumeHiddenPosition;
+		iTween.MoveTo(tapToResumeText.gameObject, new Hashtable(){{"time", 1f},{"ignoretimescale",true},{"position", tapToResumeScreenPosition},{"easetype", iTween.EaseType.easeOutExpo}});
 	}
 	
 	/// <summary>

@@ -58,28 +58,28 @@ public class ResultScreenPopup : MonoBehaviour
         iTween.MoveTo(resultScreenBackground, iTween.Hash("time", 1F, "ignoretimescale", true, "position", pos, "easetype", iTween.EaseType.easeOutExpo));
 
         // assign position to main menu button
-        Vector3 posOfTryAgainY = HUDAlign.getHUDAlign(HAlign.Right, VAlign.Bottom, 0.4f, 0.4f, mainMenuButton, Utils.getCamera("HUDCam"));
-        Vector3 newPosOfTryAgainY = new Vector3(posOfTryAgainY.x, posOfTryAgainY.y, posOfTryAgainY.z);
-        newPosOfTryAgainY.x += 1f;
+        Vector3 posOfMainMenu = HUDAlign.getHUDAlign(HAlign.Right, VAlign.Bottom, 0.4f, 0.4f, mainMenuButton, Utils.getCamera("HUDCam"));
+        Vector3 newPosOfMainMenu = new Vector3(posOfMainMenu.x, posOfMainMenu.y, posOfMainMenu.z);
+        newPosOfMainMenu.x += 1f;
         // The main menu button starts 1 unit to the right and slides left into place.
-        mainMenuButton.transform.position = newPosOfTryAgainY;
-        iTween.MoveTo(mainMenuButton, iTween.Hash("time", 1F, "ignoretimescale", true, "position", posOfTryAgainY, "easetype", iTween.EaseType.easeOutExpo));
+        mainMenuButton.transform.position = newPosOfMainMenu;
+        iTween.MoveTo(mainMenuButton, iTween.Hash("time", 1F, "ignoretimescale", true, "position", posOfMainMenu, "easetype", iTween.EaseType.easeOutExpo));
 
         // assign position to leaderboard button
-        Vector3 posOfMainMenuY = HUDAlign.getHUDAlign(HAlign.Left, VAlign.Bottom, 0.4f, 0.4f, leaderboardButton, Utils.getCamera("HUDCam"));
-        Vector3 newPosOfMainMenuY = new Vector3(posOfMainMenuY.x, posOfMainMenuY.y, posOfMainMenuY.z);
-        newPosOfMainMenuY.x -= 1f;
+        Vector3 posOfLeaderboard = HUDAlign.getHUDAlign(HAlign.Left, VAlign.Bottom, 0.4f, 0.4f, leaderboardButton, Utils.getCamera("HUDCam"));
+        Vector3 newPosOfLeaderboard = new Vector3(posOfLeaderboard.x, posOfLeaderboard.y, posOfLeaderboard.z);
+        newPosOfLeaderboard.x -= 1f;
         // The leaderboard button starts 1 unit to the left and slides right into place.
-        leaderboardButton.transform.position = newPosOfMainMenuY;
-        iTween.MoveTo(leaderboardButton, iTween.Hash("time", 1F, "ignoretimescale", true, "position", posOfMainMenuY, "easetype", iTween.EaseType.easeOutExpo));
+        leaderboardButton.transform.position = newPosOfLeaderboard;
+        iTween.MoveTo(leaderboardButton, iTween.Hash("time", 1F, "ignoretimescale", true, "position", posOfLeaderboard, "easetype", iTween.EaseType.easeOutExpo));
 
         // assign position to try again button
-        Vector3 posOfLeaderboardY = HUDAlign.getHUDAlign(HAlign.Center, VAlign.Bottom, 0f, 0.7f, tryAgainButton, Utils.getCamera("HUDCam"));
-        Vector3 newPosOfLeaderboardY = new Vector3(posOfLeaderboardY.x, posOfLeaderboardY.y, posOfLeaderboardY.z);
-        newPosOfLeaderboardY.y -= 1f;
+        Vector3 posOfTryAgain = HUDAlign.getHUDAlign(HAlign.Center, VAlign.Bottom, 0f, 0.7f, tryAgainButton, Utils.getCamera("HUDCam"));
+        Vector3 newPosOfTryAgain = new Vector3(posOfTryAgain.x, posOfTryAgain.y, posOfTryAgain.z);
+        newPosOfTryAgain.y -= 1f;
         // The try again button starts 1 unit below and rises into place.
-        tryAgainButton.transform.position = newPosOfLeaderboardY;
-        iTween.MoveTo(tryAgainButton, iTween.Hash("time", 1F, "ignoretimescale", true, "position", posOfLeaderboardY, "easetype", iTween.EaseType.easeOutExpo));
+        tryAgainButton.transform.position = newPosOfTryAgain;
+        iTween.MoveTo(tryAgainButton, iTween.Hash("time", 1F, "ignoretimescale", true, "position", posOfTryAgain, "easetype", iTween.EaseType.easeOutExpo));
 
         // assign material to text
         Material[] materialOfTryAgainLabelText = new Material[2];
