@@ -278,7 +278,7 @@ public class GameMainScript : MonoBehaviour
     {
         Hashtable enemy = getNewRandomEnemy();
         GameObject enemyObj = enemy["enemyObj"] as GameObject;
-        ENEMY_DIRECTIONS enemyDirection = (ENEMY_DIRECTIONS)((int)enemy["enemyDirection"]);
+        ENEMY_DIRECTIONS enemyDirection = (ENEMY_DIRECTIONS)enemy["enemyDirection"];
         enemyObj.transform.position = iTweenPath.GetPath(enemyDirection.ToString())[0];
 
         Hashtable enemyWayHashtable = emiterPoints[enemyDirection] as Hashtable;
@@ -502,18 +502,15 @@ public class GameMainScript : MonoBehaviour
         List<GameObject> enemyArray = enemyArrayHash["enemyArray"] as List<GameObject>;
         enemyArray.Remove(enemy);
 
-        GameObject enemySpecialEffect1 = poofEffect1;
-        GameObject poofEffect = Instantiate(enemySpecialEffect1, enemy.transform.position, Quaternion.identity) as GameObject;
+        GameObject poofEffect = Instantiate(poofEffect1, enemy.transform.position, Quaternion.identity) as GameObject;
 
-        GameObject poofSpecialEffect2 = poofEffect3;
-        GameObject poofEffect2 = Instantiate(poofSpecialEffect2, enemy.transform.position, Quaternion.identity) as GameObject;
+        GameObject poofEffect2 = Instantiate(poofEffect3, enemy.transform.position, Quaternion.identity) as GameObject;
         SecondPoofEffect secondPoofEffectScript = poofEffect2.GetComponent<SecondPoofEffect>();
         secondPoofEffectScript.emitFromAllOnce();
         
         Hashtable destroyEffectsHash = new Hashtable() { { "firstEffect", poofEffect }, { "secondEffect", poofEffect2 } };
-        GameObject go = poofEffect2;
         // MoveTo is used only as a one-second timer that destroys both poof effects.
-        iTween.MoveTo(go, new Hashtable { {"time",1f}, { "oncomplete", "removeEffects"}, { "oncompletetarget", this.gameObject}, {"oncompleteparams", destroyEffectsHash } });
+        iTween.MoveTo(poofEffect2, new Hashtable { {"time",1f}, { "oncomplete", "removeEffects"}, { "oncompletetarget", this.gameObject}, {"oncompleteparams", destroyEffectsHash } });
     }
 
     public void removeEffects(Hashtable param)
@@ -665,17 +662,15 @@ public class GameMainScript : MonoBehaviour
     
     public void changedAggressionMode()
     {
-        GameObject prop = playerAnimations.gameObject;
         // MoveTo on the player acts as a timer that calls turnAggresionMode(false) after the set
         // duration. It is paused along with the game.
-        iTween.MoveTo(prop, new Hashtable { { "time", NinjaData.AGGRESION_MODE_DURATION_TIME }, { "oncomplete", "turnAggresionMode" }, { "oncompletetarget", this.gameObject }, { "oncompleteparams", false } });
+        iTween.MoveTo(playerAnimations.gameObject, new Hashtable { { "time", NinjaData.AGGRESION_MODE_DURATION_TIME }, { "oncomplete", "turnAggresionMode" }, { "oncompletetarget", this.gameObject }, { "oncompleteparams", false } });
     }
 
     private ENEMY_DIRECTIONS getEmptyRandomPath(List<ENEMY_DIRECTIONS> directions)
     {       
         List<ENEMY_DIRECTIONS> newDirections = ramdomizeListDirections(directions);
-        ENEMY_DIRECTIONS direction2Path = newDirections[0];
-        return direction2Path;
+        return newDirections[0];
     }
 
     /// <summary>
@@ -706,7 +701,7 @@ public class GameMainScript : MonoBehaviour
         }
 
         // An empty list throws here.
-        return list[0].ToString();
+        return list[0];
     }
 
     public void ninjaTakeAPunch(Vector3 position, int dagame)
@@ -757,8 +752,7 @@ public class GameMainScript : MonoBehaviour
             Invoke("showResultScreen", 1f);
         }
 
-        GameObject go = hitEffect;
-        iTween.MoveTo(go, new Hashtable { { "time", 1f }, { "oncomplete", "destroyHitEffect" }, { "oncompletetarget", this.gameObject }, { "oncompleteparams", hitEffect } });
+        iTween.MoveTo(hitEffect, new Hashtable { { "time", 1f }, { "oncomplete", "destroyHitEffect" }, { "oncompletetarget", this.gameObject }, { "oncompleteparams", hitEffect } });
     }
         
 	public void destroyHitEffect(GameObject hitEffect)
@@ -806,8 +800,7 @@ public class GameMainScript : MonoBehaviour
             currentNinjaHealth = 100f;
         }
 
-        float h = float.Parse(currentNinjaHealth.ToString());
-        float health2set = h / 100f;
+        float health2set = currentNinjaHealth / 100f;
         iTween.ScaleTo(healthBar, iTween.Hash("time", 0.5f, "x", health2set));
     }
 

@@ -58,8 +58,7 @@ public class NinjaAbilities : MonoBehaviour {
     /// corner.
     /// </summary>
     public static Hashtable getAbility (INTERACTION_TYPE interaction) {
-        Hashtable abilityObj = getAbilityByDirection(INTERACTION_SLOTS_LVL_1, interaction);
-        return abilityObj;
+        return getAbilityByDirection(INTERACTION_SLOTS_LVL_1, interaction);
     }
     
     private static Hashtable getAbilityByDirection (Hashtable interactionAbilitySlots, INTERACTION_TYPE interactionType) {
@@ -68,12 +67,10 @@ public class NinjaAbilities : MonoBehaviour {
         List<Hashtable> interactionList = interactionAbilitySlots[interactionType] as List<Hashtable>;
         // The integer overload excludes the upper bound, so with Count 3 the index is 0, 1 or 2.
         int randomIndex = UnityEngine.Random.Range(0, interactionList.Count);
-        Hashtable abilityObj = interactionList[randomIndex];
-        return abilityObj;
+        return interactionList[randomIndex];
     }
   
     public static string getNinjaMotion (NINJA_MOTION motionType) {
-        string animationName = ninjaMotions[motionType];
-        return animationName;
+        return ninjaMotions[motionType];
     }
 }

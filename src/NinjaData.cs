@@ -103,50 +103,50 @@ public class NinjaData : MonoBehaviour
 		
 		//read ninja settings
 		//-------------------
-		XmlNode xmlNinjaHealthList = xmlDoc.SelectSingleNode ("ninjaData/ninjaSettings//health") as XmlNode;
+		XmlNode xmlNinjaHealthList = xmlDoc.SelectSingleNode ("ninjaData/ninjaSettings//health");
 		// The XML writes decimals with a point, whatever the device's number format.
 		NINJA_HEALTH = float.Parse(xmlNinjaHealthList.Attributes["value"].Value, CultureInfo.InvariantCulture);
 		
-		XmlNode xmlNinjaDamageList = xmlDoc.SelectSingleNode ("ninjaData/ninjaSettings/damage") as XmlNode;
+		XmlNode xmlNinjaDamageList = xmlDoc.SelectSingleNode ("ninjaData/ninjaSettings/damage");
 		NINJA_DAMAGE = int.Parse(xmlNinjaDamageList.Attributes["value"].Value);
 		
-		XmlNode xmlGameCompleteMultiplierList = xmlDoc.SelectSingleNode ("ninjaData/ninjaSettings/gameCompleteMultiplier") as XmlNode;
+		XmlNode xmlGameCompleteMultiplierList = xmlDoc.SelectSingleNode ("ninjaData/ninjaSettings/gameCompleteMultiplier");
 		GAME_COMPLETE_MULTIPLIER = float.Parse(xmlGameCompleteMultiplierList.Attributes["value"].Value, CultureInfo.InvariantCulture);
 	
-		XmlNode xmlNormalMusicPitchList = xmlDoc.SelectSingleNode ("ninjaData/ninjaSettings/normalMusicPitch") as XmlNode;
+		XmlNode xmlNormalMusicPitchList = xmlDoc.SelectSingleNode ("ninjaData/ninjaSettings/normalMusicPitch");
 		NORMAL_MUSIC_PITCH = float.Parse(xmlNormalMusicPitchList.Attributes["value"].Value, CultureInfo.InvariantCulture);
 		
-		XmlNode xmlMaxMusicPitchList = xmlDoc.SelectSingleNode ("ninjaData/ninjaSettings/maxMusicPitch") as XmlNode;
+		XmlNode xmlMaxMusicPitchList = xmlDoc.SelectSingleNode ("ninjaData/ninjaSettings/maxMusicPitch");
 		MAX_MUSIC_PITCH = float.Parse(xmlMaxMusicPitchList.Attributes["value"].Value, CultureInfo.InvariantCulture);
 		
-		XmlNode xmlNormalModeNinjaAnimationsSpeed = xmlDoc.SelectSingleNode ("ninjaData/ninjaSettings/normalModeNinjaAnimationSpeed") as XmlNode;
+		XmlNode xmlNormalModeNinjaAnimationsSpeed = xmlDoc.SelectSingleNode ("ninjaData/ninjaSettings/normalModeNinjaAnimationSpeed");
 		NORMAL_MODE_NINJA_ANIMATIONS_SPEED = float.Parse(xmlNormalModeNinjaAnimationsSpeed.Attributes["value"].Value, CultureInfo.InvariantCulture);		
 		
-		XmlNode xmlDAYNIGHT_ANIMATION_SPEEDList = xmlDoc.SelectSingleNode ("ninjaData/ninjaSettings/dayAndNightAnimationSpeed") as XmlNode;
+		XmlNode xmlDAYNIGHT_ANIMATION_SPEEDList = xmlDoc.SelectSingleNode ("ninjaData/ninjaSettings/dayAndNightAnimationSpeed");
 		DAY_AND_NIGHT_ANIMATION_SPEED = float.Parse(xmlDAYNIGHT_ANIMATION_SPEEDList.Attributes["value"].Value, CultureInfo.InvariantCulture);
 		
 		
 		//read aggresion settings
 		//------------------------
-		XmlNode xmlAGGRESION_MODE_DURATION_TIMEList = xmlDoc.SelectSingleNode ("ninjaData/ninjaSettings/aggressionModeSettings/aggresionModeDurationTime") as XmlNode;
+		XmlNode xmlAGGRESION_MODE_DURATION_TIMEList = xmlDoc.SelectSingleNode ("ninjaData/ninjaSettings/aggressionModeSettings/aggresionModeDurationTime");
 		AGGRESION_MODE_DURATION_TIME = float.Parse(xmlAGGRESION_MODE_DURATION_TIMEList.Attributes["value"].Value, CultureInfo.InvariantCulture);
 		
-		XmlNode xmlAGGRESION_MODE_ENEMY_TARGETList = xmlDoc.SelectSingleNode ("ninjaData/ninjaSettings/aggressionModeSettings/aggressionModeEnemyTarget") as XmlNode;
+		XmlNode xmlAGGRESION_MODE_ENEMY_TARGETList = xmlDoc.SelectSingleNode ("ninjaData/ninjaSettings/aggressionModeSettings/aggressionModeEnemyTarget");
 		AGGRESION_MODE_ENEMY_TARGET = float.Parse(xmlAGGRESION_MODE_ENEMY_TARGETList.Attributes["value"].Value, CultureInfo.InvariantCulture);
 		
-		XmlNode xmlAGGRESION_MODE_ENEMY_POINTS_MULTIPLIERList = xmlDoc.SelectSingleNode ("ninjaData/ninjaSettings/aggressionModeSettings/aggressionModeEnemyPointsMultiplier") as XmlNode;
+		XmlNode xmlAGGRESION_MODE_ENEMY_POINTS_MULTIPLIERList = xmlDoc.SelectSingleNode ("ninjaData/ninjaSettings/aggressionModeSettings/aggressionModeEnemyPointsMultiplier");
 		AGGRESION_MODE_ENEMY_POINTS_MULTIPLIER = float.Parse(xmlAGGRESION_MODE_ENEMY_POINTS_MULTIPLIERList.Attributes["value"].Value, CultureInfo.InvariantCulture);
 
-		XmlNode xmlAGGRESION_MODE_MUSIC_PITCHList = xmlDoc.SelectSingleNode ("ninjaData/ninjaSettings/aggressionModeSettings/aggressionModeMusicPitch") as XmlNode;
+		XmlNode xmlAGGRESION_MODE_MUSIC_PITCHList = xmlDoc.SelectSingleNode ("ninjaData/ninjaSettings/aggressionModeSettings/aggressionModeMusicPitch");
 		AGGRESION_MODE_MUSIC_PITCH = float.Parse(xmlAGGRESION_MODE_MUSIC_PITCHList.Attributes["value"].Value, CultureInfo.InvariantCulture);
 		
-		XmlNode xmlAGGRESION_MODE_TIME_SCALEList = xmlDoc.SelectSingleNode ("ninjaData/ninjaSettings/aggressionModeSettings/aggressionModeTimeScale") as XmlNode;
+		XmlNode xmlAGGRESION_MODE_TIME_SCALEList = xmlDoc.SelectSingleNode ("ninjaData/ninjaSettings/aggressionModeSettings/aggressionModeTimeScale");
 		AGGRESION_MODE_TIME_SCALE = float.Parse(xmlAGGRESION_MODE_TIME_SCALEList.Attributes["value"].Value, CultureInfo.InvariantCulture);
 		
-		XmlNode xmlAGGRESIONMODE_NINJA_ANIMATIONS_SPEED = xmlDoc.SelectSingleNode ("ninjaData/ninjaSettings/aggressionModeSettings/aggressionModeNinjaAnimationSpeed") as XmlNode;
+		XmlNode xmlAGGRESIONMODE_NINJA_ANIMATIONS_SPEED = xmlDoc.SelectSingleNode ("ninjaData/ninjaSettings/aggressionModeSettings/aggressionModeNinjaAnimationSpeed");
 		AGGRESSION_MODE_NINJA_ANIMATIONS_SPEED = float.Parse(xmlAGGRESIONMODE_NINJA_ANIMATIONS_SPEED.Attributes["value"].Value, CultureInfo.InvariantCulture);
 		
-		XmlNode xmlAGGRESIONMODE_MULTIPLIER = xmlDoc.SelectSingleNode ("ninjaData/ninjaSettings/aggressionModeSettings/aggressionModeMultiplier") as XmlNode;
+		XmlNode xmlAGGRESIONMODE_MULTIPLIER = xmlDoc.SelectSingleNode ("ninjaData/ninjaSettings/aggressionModeSettings/aggressionModeMultiplier");
 		AGGRESION_MODE_MULTIPLIER = float.Parse(xmlAGGRESIONMODE_MULTIPLIER.Attributes["value"].Value, CultureInfo.InvariantCulture);
 		
 		
@@ -330,7 +330,7 @@ public class NinjaData : MonoBehaviour
 		string[] arr =  stringArrayJustNumbers.Split(',');
 		foreach (string item in arr)
 		{
-			res.Add(item.ToString());
+			res.Add(item);
 		}
 		return res;
 	}
@@ -347,7 +347,7 @@ public class NinjaData : MonoBehaviour
 		string[] arr =  stringArrayJustNumbers.Split(',');
 		foreach (string item in arr)
 		{
-			char[] subArray = item.ToString().ToCharArray();
+			char[] subArray = item.ToCharArray();
 			
 			List<string> res2 = new List<string>();
 			foreach (char subItem in subArray)
@@ -425,7 +425,7 @@ public class NinjaData : MonoBehaviour
 	{
 		Hashtable resultHashtable = new Hashtable();
 		// emitTime is stored in the copy as a string, not a float.
-		resultHashtable["emitTime"] = enemyWave["emitTime"].ToString().Clone();
+		resultHashtable["emitTime"] = enemyWave["emitTime"].ToString();
 		
 		List<Hashtable> subwaves = enemyWave["subwaves"] as List<Hashtable>;
 		List<Hashtable> resultSubwaves = new List<Hashtable>();
@@ -445,7 +445,7 @@ public class NinjaData : MonoBehaviour
 					
 					for(j=0; j<arr.Count; j++)
 					{
-						resultArr.Add(arr[j].ToString().Clone() as string);		
+						resultArr.Add(arr[j]);		
 					}
 					
 					subWaveData[dataValue.Key] = resultArr;				
@@ -463,7 +463,7 @@ public class NinjaData : MonoBehaviour
 						
 						for(k=0; k<arr.Count; k++)
 						{
-							resultArr.Add(arr[k].ToString().Clone() as string);
+							resultArr.Add(arr[k]);
 						}
 						
 						result2DArr.Add(resultArr);
