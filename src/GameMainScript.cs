@@ -154,7 +154,7 @@ public class GameMainScript : MonoBehaviour
         nullTheGame();
 
         //stop all
-        Time.timeScale = 1f;        
+        Time.timeScale = NORMAL_MODE_TIME_SCALE;        
         hudScript.tweenHudElementsAlpha(0f);
         hudScript.levelCompleteAnimationEnd();
         hudScript.showMainMenu();
@@ -240,7 +240,7 @@ public class GameMainScript : MonoBehaviour
 
             // With time scale at 0, the tween must ignore time scale. It ramps from 0 up to the
             // aggression or normal scale over 2 seconds.
-            iTween.ValueTo(this.gameObject, iTween.Hash("ignoretimescale", true, "from", 0f, "to", aggressionMode ? NinjaData.AGGRESION_MODE_TIME_SCALE : 1f, "time", 2f, "onupdatetarget", this.gameObject, "onupdate", "updateTimeScale", "easetype", iTween.EaseType.linear));            
+            iTween.ValueTo(this.gameObject, iTween.Hash("ignoretimescale", true, "from", 0f, "to", aggressionMode ? NinjaData.AGGRESION_MODE_TIME_SCALE : NORMAL_MODE_TIME_SCALE, "time", 2f, "onupdatetarget", this.gameObject, "onupdate", "updateTimeScale", "easetype", iTween.EaseType.linear));            
         }
         else
         {
